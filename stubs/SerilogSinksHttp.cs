@@ -26,7 +26,7 @@ namespace Serilog {
         }
 
         public async Task EmitBatchAsync(IReadOnlyCollection<LogEvent> batch) {
-            var payload = new StringWriter();
+            var payload   = new StringWriter();
             var separator = "[";
             foreach ( var logEvent in batch ) {
                 payload.Write(separator);
